@@ -1,0 +1,6 @@
+public enum PlayerState
+{
+    Aiming,
+    Shooting,
+    CameraFollowing
+}
