@@ -3,6 +3,7 @@
 // inspector attributes, UnityEngine.Events and UnityEngine.UI.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine
@@ -98,7 +99,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) => Math.Abs(f);
         public static float Max(float a, float b) => Math.Max(a, b);
-        public static float Min(params float[] values) => System.Linq.Enumerable.Min(values);
+        public static float Min(params float[] values) => values.Min();
         public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
     }
 
@@ -118,7 +119,7 @@ namespace UnityEngine
     {
         public float orthographicSize = 5, aspect = 16f / 9;
 
-        public static Camera main => Engine.All<Camera>().Find(c => true);
+        public static Camera main => Engine.All<Camera>().FirstOrDefault();
 
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
@@ -127,16 +128,15 @@ namespace UnityEngine
         }
     }
 
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic, Static }
 
     public class Rigidbody2D : Component
     {
         public RigidbodyType2D bodyType;
         public Vector2 velocity;
-        public float mass = 1, gravityScale = 1;
         internal Vector2 force;
 
-        /// <summary>Taken over the next physics step, as ForceMode2D.Force.</summary>
+        /// <summary>Taken over the next physics step, as ForceMode2D.Force on a body of mass 1.</summary>
         public void AddForce(Vector2 force) => this.force += force;
     }
 

@@ -356,8 +356,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Dynamic bodies fall under gravity and take their forces; dynamic and kinematic ones move by
-        /// their velocity. Box colliders, one a trigger and one with a body, send OnTriggerEnter2D to
+        /// Dynamic bodies fall under gravity, take their forces and move by their velocity; static ones
+        /// stay put. Box colliders, one a trigger and one with a body, send OnTriggerEnter2D to
         /// both objects on the first frame they overlap.
         /// </summary>
         static void Physics()
@@ -367,8 +367,8 @@ namespace UnityEngine
             {
                 if (rb.bodyType == RigidbodyType2D.Static)
                     rb.velocity = Vector2.zero;
-                else if (rb.bodyType == RigidbodyType2D.Dynamic)
-                    rb.velocity += (new Vector2(0, -9.81f) * rb.gravityScale + rb.force * (1 / rb.mass)) * dt;
+                else
+                    rb.velocity += (new Vector2(0, -9.81f) + rb.force) * dt;
                 rb.force = Vector2.zero;
                 rb.transform.position += (Vector3)(rb.velocity * dt);
             }
