@@ -104,7 +104,7 @@ public class GameManager : MonoBehaviour
 
 	public void CoinShot()
 	{
-		// This counter rises with each shot and falls only in FailedToPot.
+		// This counter rises with each shot and falls when the coin is potted or fails to pot.
 		coinCountForFailed++;
 		Debug.Log("CoinShot");
 		levelManager.currentLevel.selectedRound.totalCoinsAvailable--;
@@ -115,6 +115,7 @@ public class GameManager : MonoBehaviour
 	public void SuccessfullyPotted()
 	{
 		Debug.Log ("SuccessfullyPotted");
+		coinCountForFailed--;
 
 
 		levelManager.currentLevel.selectedRound.totalPotables--;
@@ -131,9 +132,12 @@ public class GameManager : MonoBehaviour
 			UIManager._instance.LevelCompleted();
 		}
 		else {
-			// Aiming resumes only while coins remain.
+			// Aiming resumes only while coins remain. With none left and none in flight, the round
+			// is lost.
 			if(levelManager.currentLevel.selectedRound.totalCoinsAvailable >0 )
 			PlayerController._instance.StartAiming ();
+			else if (coinCountForFailed == 0)
+			GameIsOver();
 		}
 
 	}

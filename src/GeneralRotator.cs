@@ -43,7 +43,7 @@ public class GeneralRotator : MonoBehaviour
 
     private void Tween()
     {
-        LeanTween.value(rotateFrom, rotateTo, timeLimit).setOnUpdate(UpdateValue).setOnComplete(()=>
+        LeanTween.value(0, 1, timeLimit).setOnUpdate(UpdateValue).setOnComplete(()=>
         {
             if(rotateForever && gameObject.activeSelf)
             {
@@ -53,10 +53,10 @@ public class GeneralRotator : MonoBehaviour
     }
     private void UpdateValue(float result)
     {
-        // Turns the tweened angle back into 0..1 for the curve. With rotateTo = 90 and result =
-        // 45, the curve gets 0.5.
-        float ratio = curve.Evaluate(result / rotateTo);
-        float actualRatio = rotateTo * ratio;
+        // The tween runs 0..1 and the curve maps it to the share of the way from rotateFrom to
+        // rotateTo. With rotateFrom = 0, rotateTo = 90 and a linear curve, result = 0.5 gives 45.
+        float ratio = curve.Evaluate(result);
+        float actualRatio = rotateFrom + (rotateTo - rotateFrom) * ratio;
         transform.rotation = Quaternion.Euler(Vector3.forward * actualRatio);
     }
     private IEnumerator Wait()

@@ -23,6 +23,7 @@ public class SlotRotator : MonoBehaviour
     {
         yield return new WaitForSeconds(startingTime);
 
+        shouldStop = false;
         StartRotating(allSlots[0], 0);
         StartRotating(allSlots[1], 1);
         StartRotating(allSlots[2], 2);

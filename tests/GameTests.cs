@@ -77,6 +77,19 @@ public class GameTests
         Game.VelocityToApply(new Vector3(4, 9, 0));
         Assert.Equal("0", UI.coinsText.text);
         Assert.Equal(2, GameController._instance.coinInitialPosition.GetComponentsInChildren<CoinManager>().Length);
+
+        // With potables left, a last coin that misses or pots after a pot also ends the round.
+        foreach (Vector3 last in new[] { new Vector3(6, 8, 0), new Vector3(4, 9, 0) })
+        {
+            Engine.Reset();
+            Play(0, 0);
+            Level(0).myRounds[0].totalPotables = 3;
+            Engine.Run(4.5f);
+            Game.VelocityToApply(new Vector3(4, 9, 0));
+            Assert.True(Engine.Run(5, () => PlayerController.MyState == PlayerState.Aiming));
+            Game.VelocityToApply(last);
+            Assert.True(Engine.Run(5, () => UI.levelFailedPanel.activeSelf));
+        }
     }
 
     [Fact]
@@ -235,6 +248,8 @@ public class GameTests
         AnimationCurve linear = AnimationCurve.Linear(0, 0, 1, 1);
         GeneralMover mover = Make<GeneralMover>(null, "startOnAwake", true, "unitsToMove", 3f, "timeLimit", 1f);
         GeneralRotator rotator = Make<GeneralRotator>(null, "startOnAwake", true, "rotateTo", 90f);
+        GameObject turned = new GameObject("Turned") { transform = { rotation = Quaternion.Euler(new Vector3(0, 0, 90)) } };
+        GeneralRotator back = Make<GeneralRotator>(turned, "startOnAwake", true, "rotateTo", 0f);
         SpriteRenderer sprite = Make<GeneralColorChanger>(new GameObject("Sprite", typeof(SpriteRenderer)), "startOnAwake", true, "alphaLimits", new Vector2(0, 0.8f)).GetComponent<SpriteRenderer>();
         MoveAnimation move = Make<MoveAnimation>(null, "startOnAwake", true, "curve", linear, "timeLimit", 1f, "unitsToMove", 2f, "axisToMoveOn", new Vector3(0, 1, 0));
         RoationAnimation roll = Make<RoationAnimation>(null, "startOnAwake", true, "curve", linear, "timeLimit", 1f, "unitsToRotate", 90f, "axisToRotate", Vector3.forward);
@@ -245,6 +260,7 @@ public class GameTests
         moveTo.Move();
         Engine.Run(0.5f);
         Assert.Equal(0.4f, sprite.color.a, 4);
+        Assert.Equal(45, back.transform.rotation.eulerAngles.z, 3);
         Engine.Run(0.6f);
 
         Assert.Equal(3, mover.transform.position.y);
