@@ -29,11 +29,11 @@ public class GameController : MonoBehaviour
     {
         handAnimator.SetBool("Flick", true);
         // The coin is parented under coinInitialPosition, so it moves with that transform.
-        CoinManager coinTr = Instantiate(coinPrefab, coinInitialPosition.position, Quaternion.identity, coinInitialPosition);
-        coinTr.AddVelocity(velocity);
+        CoinManager coin = Instantiate(coinPrefab, coinInitialPosition.position, Quaternion.identity, coinInitialPosition);
+        coin.AddVelocity(velocity);
         PlayerController._instance.Shooting();
         GameManager._instance.CoinShot();
-        CameraController._instance.StartToFollowShotCoin(coinTr.transform);
+        CameraController._instance.StartToFollowShotCoin(coin.transform);
 
         SoundManager._instance.Play("CoinFlick");
         SoundManager._instance.Play("CoinSpin");

@@ -56,8 +56,8 @@ public class GeneralRotator : MonoBehaviour
         // The tween runs 0..1 and the curve maps it to the share of the way from rotateFrom to
         // rotateTo. With rotateFrom = 0, rotateTo = 90 and a linear curve, result = 0.5 gives 45.
         float ratio = curve.Evaluate(result);
-        float actualRatio = rotateFrom + (rotateTo - rotateFrom) * ratio;
-        transform.rotation = Quaternion.Euler(Vector3.forward * actualRatio);
+        float angle = rotateFrom + (rotateTo - rotateFrom) * ratio;
+        transform.rotation = Quaternion.Euler(Vector3.forward * angle);
     }
     private IEnumerator Wait()
     {

@@ -42,18 +42,18 @@ public class SlotRotator : MonoBehaviour
     /// Each step tweens to totalPos[index] over speed seconds, then advances the index modulo
     /// totalPos.Length (0,1,2,0…). Only index 0 snaps first.
     /// </summary>
-    public void StartRotating(Transform givenPos, int index)
+    public void StartRotating(Transform slot, int index)
     {
         if(index == 0)
         {
-            givenPos.localPosition = totalPos[index].localPosition;
+            slot.localPosition = totalPos[index].localPosition;
         }
-        LeanTween.moveLocalY(givenPos.gameObject, totalPos[index].localPosition.y, speed).setOnComplete(()=> {
+        LeanTween.moveLocalY(slot.gameObject, totalPos[index].localPosition.y, speed).setOnComplete(()=> {
             index++;
             index %= totalPos.Length;
             if (!shouldStop)
             {
-                StartRotating(givenPos, index);
+                StartRotating(slot, index);
             }
             else
             {
@@ -61,7 +61,7 @@ public class SlotRotator : MonoBehaviour
                 // at totalPos[1].
                 if(index != 2)
                 {
-                    StartRotating(givenPos, index);
+                    StartRotating(slot, index);
                 }
             }
         });
