@@ -195,8 +195,7 @@ public class GameManager : MonoBehaviour
 
 	public SingleLevel GetSelectedLevel(){
 		// This indexes by the UI's selected level, not by levelManager.currentLevel.
-		int selected= UIManager._instance.selectedLevel;
-		return levelManager.myLevels [selected];
+		return levelManager.myLevels [UIManager._instance.selectedLevel];
 	}
 
 	public void MakeAllChildrenRigidbodiesDynamic(Transform rbsParent){

@@ -39,13 +39,13 @@ public class LevelSelectionSizeScroller : MonoBehaviour
 
 			for (int i = 0; i < elementLength; i++)
 			{
-				distReposition[i] = _center.GetComponent<RectTransform>().position.x - _arrayOfElements[i].GetComponent<RectTransform>().position.x;
+				distReposition[i] = _center.position.x - _arrayOfElements[i].GetComponent<RectTransform>().position.x;
 				distance[i] = Mathf.Abs(distReposition[i]);
 
 				// Scale shrinks with horizontal distance from _center: 0 gives 1 and 200 would
 				// give 0.5. The 0.7 floor applies beyond about 86 units.
 				float scale = Mathf.Max(0.7f, 1 / (1 + distance[i] / 200));
-				_arrayOfElements[i].GetComponent<RectTransform>().transform.localScale = new Vector3(scale, scale, 1f);
+				_arrayOfElements[i].transform.localScale = new Vector3(scale, scale, 1f);
 
 			}
 
