@@ -5,7 +5,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of shared/SCOPE.md, then the rules they rest on; the rounds run in the example's scene.
+/// One test for each thing the game does, then the rules those rest on; the rounds run in the example's scene.
 /// </summary>
 public class GameTests
 {
