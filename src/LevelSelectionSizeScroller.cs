@@ -39,7 +39,7 @@ public class LevelSelectionSizeScroller : MonoBehaviour
 
 			for (int i = 0; i < elementLength; i++)
 			{
-				distReposition[i] = _center.position.x - _arrayOfElements[i].GetComponent<RectTransform>().position.x;
+				distReposition[i] = _center.position.x - _arrayOfElements[i].transform.position.x;
 				distance[i] = Mathf.Abs(distReposition[i]);
 
 				// Scale shrinks with horizontal distance from _center: 0 gives 1 and 200 would
